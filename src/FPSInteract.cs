@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Characters.FirstPerson;
-using UnityStandardAssets.CrossPlatformInput;
 
 public class FPSInteract : MonoBehaviour {
 	private Camera fpsCam;
@@ -17,7 +15,7 @@ public class FPSInteract : MonoBehaviour {
 			// starts at the viewport's bottom-left corner.
 			if(Physics.Raycast(fpsCam.ViewportToWorldPoint(new Vector3(0,0,0)),fpsCam.transform.forward, out hit, 3) && hit.collider.gameObject.GetComponent<Dialogue>()){
 				hit.collider.gameObject.GetComponent<Dialogue>().enabled = true;
-				hit.collider.gameObject.GetComponent<Dialogue>().StartDialogue(gameObject.GetComponent<FirstPersonController>());
+				hit.collider.gameObject.GetComponent<Dialogue>().StartDialogue(gameObject.GetComponent<FPS>());
 			}
 		}
 	}

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityStandardAssets.Characters.FirstPerson;
-using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// Hitscan gun with a clip and reserve; shared by pistol and rifle objects.
 /// </summary>

@@ -1,12 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityStandardAssets.Characters.FirstPerson;
 public class MainMenu : MonoBehaviour {
 	public GameObject mainMenuObject;
 	public GameObject gameOverPanel;
 	bool inMenu = false;
-	public FirstPersonController fpsController;
+	public FPS fpsController;
 	public M1911Gun pistol;
 	bool gameOver = false;
 	
@@ -86,6 +85,6 @@ public class MainMenu : MonoBehaviour {
 		AudioListener.volume = slider.value;
 	}
 	public void AdjustLookSensitivity(Slider slider){
-		fpsController.AdjustLookSensitivity(slider.value);
+		fpsController.AdjustSensitivity(slider.value);
 	}
 }
