@@ -74,11 +74,11 @@ public class FPS : MonoBehaviour {
 			m_Camera.transform.Rotate(-m_cameraRotation);
 
 			// Euler x wraps to 0..360, so looking up reads near 360; 60..70 clamps to 60 and
-			// 270..280 to -60 (300), limiting pitch to ±60 for per-step changes under 10 degrees.
+			// 290..300 to -60 (300), limiting pitch to ±60 for per-step changes under 10 degrees.
 			float x = m_Camera.transform.eulerAngles.x;
 			if(x > viewRange && x < viewRange + 10){
 				x = viewRange;
-			}else if(x < 280 && x > 270){
+			}else if(x < 360 - viewRange && x > 350 - viewRange){
 				x = -viewRange;
 			}
 			m_Camera.transform.eulerAngles = new Vector3(x,m_Camera.transform.eulerAngles.y,0.0f);

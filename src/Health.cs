@@ -47,6 +47,7 @@ public class Health : MonoBehaviour {
 	}
 
 	void Death(){
+		dead = true;
 		mainMenu.GameOver();
 	}
 }

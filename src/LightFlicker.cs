@@ -15,10 +15,8 @@ public class LightFlicker : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// timer counts elapsed time since Start while nextTime is absolute game time, so intervals
-		// drift from flickerRate if the component starts late.
 		timer += Time.deltaTime;
-		if(timer > nextTime){
+		if(Time.time > nextTime){
 			nextTime = Time.time + flickerRate;
 			_light.intensity = Random.Range(minV,maxV);
 		}
