@@ -97,6 +97,7 @@ namespace UnityEngine {
 	public class Behaviour : Component {
 		public bool enabled = true;
 		internal bool on, started;
+		public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -150,9 +151,8 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> all = All<MonoBehaviour>();
 			foreach (MonoBehaviour b in all) {
-				bool on = b.enabled && b.gameObject.activeInHierarchy;
-				if (on && !b.on) b.Send("OnEnable");
-				b.on = on;
+				if (b.isActiveAndEnabled && !b.on) b.Send("OnEnable");
+				b.on = b.isActiveAndEnabled;
 			}
 			List<MonoBehaviour> live = all.FindAll(b => b.on);
 			foreach (MonoBehaviour b in live) {
@@ -163,12 +163,12 @@ namespace UnityEngine {
 			}
 			if (Time.timeScale > 0) {
 				foreach (MonoBehaviour b in live) {
-					if (b.enabled && b.gameObject.activeInHierarchy) b.Send("FixedUpdate");
+					if (b.isActiveAndEnabled) b.Send("FixedUpdate");
 				}
 				Triggers();
 			}
 			foreach (MonoBehaviour b in live) {
-				if (b.enabled && b.gameObject.activeInHierarchy) b.Send("Update");
+				if (b.isActiveAndEnabled) b.Send("Update");
 			}
 			foreach (Routine r in routines.ToArray()) {
 				if (r.frame < frame && Time.time >= r.due - 0.001f) Resume(r);

@@ -205,7 +205,7 @@ namespace UnityEngine {
 		public static Camera main {
 			get {
 				foreach (Camera c in Engine.All<Camera>()) {
-					if (c.enabled && c.gameObject.activeInHierarchy && c.tag == "MainCamera") return c;
+					if (c.isActiveAndEnabled && c.tag == "MainCamera") return c;
 				}
 				return null;
 			}
