@@ -15,7 +15,7 @@ public class M1911Gun : MonoBehaviour {
 	public GameObject shell;
 	public Transform shellEjectPosition;
 	WaitForSeconds shotDuration = new WaitForSeconds(0.07f);
-	WaitForSeconds reloaDuration = new WaitForSeconds(1);
+	WaitForSeconds reloadDuration = new WaitForSeconds(1);
 	WaitForSeconds changeWeaponDuration = new WaitForSeconds(2);
 	Animator anim;
 	
@@ -163,7 +163,7 @@ public class M1911Gun : MonoBehaviour {
 		gunAudio.Play();
 		anim.SetTrigger("reload");
 		// Firing stays blocked for the reload time after ammo is moved.
-		yield return reloaDuration;
+		yield return reloadDuration;
 		isReloading = false;
 	}
 	IEnumerator ChangeWeaponDuration(){
