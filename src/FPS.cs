@@ -40,7 +40,6 @@ public class FPS : MonoBehaviour {
 	public void FixedUpdate () {
 		m_MovX = Input.GetAxis("Horizontal");
 		m_MovY = Input.GetAxis("Vertical");
-		Input.GetKeyDown(KeyCode.Space);
 		// With no movement input the body is snapped back to the last moving position, so physics
 		// pushes cannot slide an idle player.
 		if(m_MovX == 0f && m_MovY == 0f){

@@ -251,13 +251,7 @@ namespace UnityEngine {
 		public static bool GetButtonDown(string buttonName) {
 			return down.Contains(buttonName);
 		}
-
-		public static bool GetKeyDown(KeyCode key) {
-			return down.Contains(key.ToString());
-		}
 	}
-
-	public enum KeyCode { Space }
 
 	public static class Random {
 		static System.Random generator = new System.Random();
