@@ -53,7 +53,7 @@ public static class Program {
 		} else if (words[0] == "hold" && numbered) {
 			act = () => Input.held[heldName] = number;
 		} else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], out number)) {
-			frames = (int)Math.Round(number / 0.02f);
+			frames = (int)Math.Round(number / Time.fixedDeltaTime);
 			act = () => { };
 		} else if (words[0] == "call" && words.Length > 1 && words.Length < 4) {
 			try {

@@ -147,7 +147,7 @@ namespace UnityEngine {
 		public static void Frame() {
 			inFrame = true;
 			frame++;
-			Time.deltaTime = 0.02f * Time.timeScale;
+			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> all = All<MonoBehaviour>();
 			foreach (MonoBehaviour b in all) {
